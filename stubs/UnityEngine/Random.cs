@@ -1,0 +1,15 @@
+// A stand-in for Unity, not Unity's code: the game's random numbers.
+
+namespace UnityEngine
+{
+    public static class Random
+    {
+        static System.Random generator = new System.Random();
+
+        // An int in [min, max).
+        public static int Range(int min, int max)
+        {
+            return generator.Next(min, max);
+        }
+    }
+}
