@@ -23,7 +23,7 @@ readonly Vector2[][] pieceOutlines=new Vector2[][] {
 	new Vector2[] {new Vector2(unit/sqrt3/2,unit/2),new Vector2(unit/sqrt3/2,-unit/2),new Vector2(-unit/sqrt3,0)}
 };
 public PieceBoard() {
-	RectTransform t=Camera.main.GetComponent<BoardView>().pieceContainer;
+	RectTransform t=Camera.main.GetComponent<BoardCamera>().pieceParent;
 	Shader v=Shader.Find("Unlit/piece");
 	pieces=new List<Piece>();
 	guideCircles=new BoardRegion[] {

@@ -39,8 +39,8 @@ class SquareBoard : IBoardLayout
 
     public SquareBoard()
     {
-        var hb = Camera.main.GetComponent<BoardController>();
-        var background = hb.background;
+        var hb = Camera.main.GetComponent<BoardCamera>();
+        var background = hb.pieceParent;
         var shader = Shader.Find("Unlit/piece");
         pieces = new List<Piece>();
         guideCircles = new BoardRegion[] {

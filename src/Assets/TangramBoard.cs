@@ -72,14 +72,14 @@ internal partial class TangramBoard:IBoardLayout{
         }
     };
     public TangramBoard(){
-        RectTransform t = Camera.main.GetComponent<MainView>().PieceParent;
+        RectTransform t = Camera.main.GetComponent<BoardCamera>().pieceParent;
         Shader v = Shader.Find("Unlit/piece");
         Pieces = new List<Piece>();
         Cutters=new[]{
             new BoardRegion(-Size/2,0f,Size,4,0f),
             new BoardRegion(Size/2,0f,Size,4,0f)
         };
-        Setup();
+        InitializeRegions();
         IsSameSide=p=>p.Side==1==Cutters[1].Contains(p.transform.localPosition);
         Material[]w=new Material[sideColors.Length];
         PointSets=new List<PointSet>();

@@ -9,7 +9,7 @@ internal class PuzzleBoard : IBoardLayout
 
 	public PuzzleBoard()
 	{
-		UnityEngine.RectTransform boardRoot = UnityEngine.Camera.main.GetComponent<GameView>().boardRoot; //hardcoded
+		UnityEngine.RectTransform boardRoot = UnityEngine.Camera.main.GetComponent<BoardCamera>().pieceParent; //hardcoded
 
 		//piece materials
 		UnityEngine.Shader pieceShader = UnityEngine.Shader.Find( "Unlit/piece" );

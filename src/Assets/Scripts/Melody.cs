@@ -30,7 +30,7 @@ partial class Melody : IBoardLayout
 
     public Melody() 
     {
-        RectTransform root = Camera.main.GetComponent<BuilderScript>().rect;
+        RectTransform root = Camera.main.GetComponent<BoardCamera>().pieceParent;
         Shader shader_planar = Shader.Find("Unlit/piece");
 
         pieces = new List<Piece>();
@@ -54,7 +54,7 @@ partial class Melody : IBoardLayout
                 && inThird == hitRegions[2].Contains(position);
         };
 
-        outlines = new List<PointSet>();
+        vertexGroups = new List<PointSet>();
 
         //
         // ----------- TRACK ONE -------------
@@ -104,9 +104,9 @@ partial class Melody : IBoardLayout
         for (int i = 0; i < 3; i++)
             AddPiece(root, size, materials, i, 2, i + 2);
 
-        outlines.Add(new PointSet { Symmetry = 6, Points = new List<Vector3> { new Vector3(0f, radius * t6 / 3f + dy) } });
-        outlines.Add(new PointSet { Symmetry = 6, Points = new List<Vector3> { new Vector3(-radius / t2, -radius / t6 + dy) } });
-        outlines.Add(new PointSet { Symmetry = 6, Points = new List<Vector3> { new Vector3(radius / t2, -radius / t6 + dy) } });
+        vertexGroups.Add(new PointSet { Symmetry = 6, Points = new List<Vector3> { new Vector3(0f, radius * t6 / 3f + dy) } });
+        vertexGroups.Add(new PointSet { Symmetry = 6, Points = new List<Vector3> { new Vector3(-radius / t2, -radius / t6 + dy) } });
+        vertexGroups.Add(new PointSet { Symmetry = 6, Points = new List<Vector3> { new Vector3(radius / t2, -radius / t6 + dy) } });
     }
 
     private Material[] CreateMaterials(Shader shader, float size, params Vector4[] circles)
@@ -144,7 +144,7 @@ partial class Melody : IBoardLayout
     private void AddOutline(int symmetry, float distance, int angleOffset, int rotationOffset)
     {
         PointSet outline = new PointSet { Symmetry = symmetry, Points = new List<Vector3>() };
-        outlines.Add(outline);
+        vertexGroups.Add(outline);
         for (int i = 0; i < 6; i++)
         {
             Vector3 shift = distance * (Vector3)UnitCircle.PointAt(60 * i + angleOffset);

@@ -27,7 +27,7 @@ internal class PentagonPuzzleBoard : IBoardLayout
 	private static readonly float cornerDistance = (pentagonSpan / 2f) / cos18;
 	public PentagonPuzzleBoard()
 	{
-		RectTransform boardRoot = Camera.main.GetComponent<BoardView>().boardRoot;
+		RectTransform boardRoot = Camera.main.GetComponent<BoardCamera>().pieceParent;
         Shader shader = Shader.Find("Unlit/piece");
         pieces = new List<Piece>();
         guideCircles = new BoardRegion[]

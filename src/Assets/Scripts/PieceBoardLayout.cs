@@ -44,7 +44,7 @@ internal partial class PieceBoardLayout : IBoardLayout
 
     public PieceBoardLayout()
     {
-        UnityEngine.RectTransform t = UnityEngine.Camera.main.GetComponent<BoardView>().PieceContainer;
+        UnityEngine.RectTransform t = UnityEngine.Camera.main.GetComponent<BoardCamera>().pieceParent;
         UnityEngine.Shader v = UnityEngine.Shader.Find("Unlit/piece");
         pieces = new System.Collections.Generic.List<Piece>();
         guideCircles = new BoardRegion[]

@@ -11,7 +11,7 @@ internal partial class PuzzleBoard2 : IBoardLayout
 
     public PuzzleBoard2()
     {
-        RectTransform canvasRectTransform = Camera.main.GetComponent<GameManager>().canvasRectTransform;
+        RectTransform canvasRectTransform = Camera.main.GetComponent<BoardCamera>().pieceParent;
         Shader shader = Shader.Find("Unlit/piece");
         pieces = new List<Piece>();
         snapZones = new BoardRegion[]

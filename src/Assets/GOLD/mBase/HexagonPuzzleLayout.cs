@@ -34,7 +34,7 @@ internal class HexagonPuzzleLayout : IBoardLayout
 
     public HexagonPuzzleLayout()
     {
-        RectTransform t = Camera.main.GetComponent<BoardCamera>().PieceRoot;
+        RectTransform t = Camera.main.GetComponent<BoardCamera>().pieceParent;
         Shader v = Shader.Find("Unlit/piece");
         pieces = new List<Piece>();
         guideCircles = new BoardRegion[]

@@ -20,7 +20,7 @@ internal class PentagonPuzzleLayout : IBoardLayout
 
     public PentagonPuzzleLayout()
     {
-        RectTransform t = Camera.main.GetComponent<BoardCamera>().PieceRoot;
+        RectTransform t = Camera.main.GetComponent<BoardCamera>().pieceParent;
         Shader v = Shader.Find("Unlit/piece");
         pieces = new List<Piece>();
         guideCircles = new BoardRegion[]

@@ -41,7 +41,7 @@ class BoardBuilder : IBoardLayout
 
     public BoardBuilder()
     {
-        var canvas = Camera.main.GetComponent<BoardCamera>().BoardRoot;
+        var canvas = Camera.main.GetComponent<BoardCamera>().pieceParent;
         var shader = Shader.Find("Unlit/piece");
         pieces = new List<Piece>();
         guideCircles = new BoardRegion[]

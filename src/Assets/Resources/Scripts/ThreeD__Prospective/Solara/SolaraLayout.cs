@@ -12,7 +12,7 @@ internal class SolaraLayout : IBoardLayout {
 	private readonly Vector2[][] pieceVertices = new Vector2[7][];
 
 	public SolaraLayout() {
-		RectTransform rectTransform = Camera.main.GetComponent<MainCameraController>().BoardRect;
+		RectTransform rectTransform = Camera.main.GetComponent<BoardCamera>().pieceParent;
 		Shader shader = Shader.Find("Unlit/piece");
 
 		pieces = new List<Piece>();
