@@ -1,6 +1,7 @@
 // A stand-in for Unity, not Unity's code: a scene object that holds its components.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -36,6 +37,19 @@ namespace UnityEngine
                 }
             }
             return default(T);
+        }
+
+        // Calls the method of that name, whatever its access, on each of the object's MonoBehaviours, as Unity calls Start and Update.
+        public void SendMessage(string methodName)
+        {
+            foreach (Component component in components)
+            {
+                MethodInfo method = component.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+                if (component is MonoBehaviour && method != null)
+                {
+                    method.Invoke(component, null);
+                }
+            }
         }
 
         void Add(Type type)

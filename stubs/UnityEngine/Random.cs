@@ -6,6 +6,11 @@ namespace UnityEngine
     {
         static System.Random generator = new System.Random();
 
+        public static void InitState(int seed)
+        {
+            generator = new System.Random(seed);
+        }
+
         // An int in [min, max).
         public static int Range(int min, int max)
         {

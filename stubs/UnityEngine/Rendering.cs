@@ -27,6 +27,9 @@ namespace UnityEngine
         {
         }
 
+        // The value of "_Color".
+        public Color color { get { return (Color)values["_Color"]; } }
+
         public void SetColor(string name, Color value) { values[name] = value; }
         public void SetFloat(string name, float value) { values[name] = value; }
         public void SetVector(string name, Vector4 value) { values[name] = value; }

@@ -22,14 +22,23 @@ namespace UnityEngine
             get { return new Vector3(0f, 0f, Mathf.Repeat(angle, 360f)); }
         }
 
-        Vector3 worldPosition
+        // The parent's position plus localPosition.
+        public Vector3 position
         {
-            get { return parent == null ? localPosition : parent.worldPosition + localPosition; }
+            get { return parent == null ? localPosition : parent.position + localPosition; }
+            set { localPosition = parent == null ? value : value - parent.position; }
+        }
+
+        public int childCount { get { return children.Count; } }
+
+        public Transform GetChild(int index)
+        {
+            return children[index];
         }
 
         public void SetParent(Transform parent, bool worldPositionStays)
         {
-            Vector3 world = worldPosition;
+            Vector3 world = position;
             if (this.parent != null)
             {
                 this.parent.children.Remove(this);
@@ -41,7 +50,7 @@ namespace UnityEngine
             }
             if (worldPositionStays)
             {
-                localPosition = parent == null ? world : world - parent.worldPosition;
+                position = world;
             }
         }
     }
