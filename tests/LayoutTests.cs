@@ -10,14 +10,7 @@ public class LayoutTests
     {
         IBoardLayout layout = Scene.Layout(name);
         layout.Setup();
-        foreach (Piece piece in layout.pieces)
-        {
-            PointSet set = layout.vertexGroups[piece.groupIndex];
-            Vector3 spot = set.Points.Find(point => Vector2.Distance(point, piece.transform.localPosition) < 1f);
-            Assert.True(set.Points.Exists(point => Vector2.Distance(point, piece.transform.localPosition) < 1f), piece.gameObject.name + " stands on no spot");
-            float steps = Mathf.DeltaAngle(spot.z, piece.transform.eulerAngles.z) * set.Symmetry / 360f;
-            Assert.True(Mathf.Abs(steps - Mathf.Round(steps)) < 0.01f, piece.gameObject.name + " stands at an angle off its spot");
-        }
+        Scene.AssertOnSpots(layout);
 
         foreach (BoardRegion circle in layout.guideCircles)
         {

@@ -36,6 +36,19 @@ static class Scene
         return (IBoardLayout)Activator.CreateInstance(Type.GetType(name + ", Assembly-CSharp"));
     }
 
+    // Every piece stands on a spot of its own group, its angle a whole number of the group's steps off the spot's.
+    public static void AssertOnSpots(IBoardLayout layout)
+    {
+        foreach (Piece piece in layout.pieces)
+        {
+            PointSet set = layout.vertexGroups[piece.groupIndex];
+            int spot = set.Points.FindIndex(point => Vector2.Distance(point, piece.transform.localPosition) < 1f);
+            Assert.True(spot >= 0, piece.gameObject.name + " stands on no spot");
+            float steps = Mathf.DeltaAngle(set.Points[spot].z, piece.transform.eulerAngles.z) * set.Symmetry / 360f;
+            Assert.True(Mathf.Abs(steps - Mathf.Round(steps)) < 0.01f, piece.gameObject.name + " stands at an angle off its spot");
+        }
+    }
+
     // A point that turns the circle: its centre, or for a ring the middle of its band on the side away from the board's centre.
     public static Vector2 ClickPoint(BoardRegion circle)
     {
