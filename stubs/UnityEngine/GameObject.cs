@@ -44,8 +44,12 @@ namespace UnityEngine
         {
             foreach (Component component in components)
             {
+                if (!(component is MonoBehaviour))
+                {
+                    continue;
+                }
                 MethodInfo method = component.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-                if (component is MonoBehaviour && method != null)
+                if (method != null)
                 {
                     method.Invoke(component, null);
                 }

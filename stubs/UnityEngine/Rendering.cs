@@ -1,4 +1,4 @@
-// A stand-in for Unity, not Unity's code: shaders and materials only hold their names and values; nothing renders.
+// A stand-in for Unity, not Unity's code: Shader.Find gives one shader per name and a material keeps the values set on it; nothing renders.
 using System.Collections.Generic;
 
 namespace UnityEngine
