@@ -10,12 +10,12 @@ public class RuleTests
         BoardRegion disc = new BoardRegion(10f, 20f, 100f, 6, 0f);
         Assert.True(disc.Contains(new Vector2(110f, 20f)));
         Assert.True(disc.Contains(new Vector2(10f, 20f)));
-        Assert.False(disc.Contains(new Vector2(10f, 122f)));
+        Assert.False(disc.Contains(new Vector2(10f, 121f)));
 
         BoardRegion ring = new BoardRegion(0f, 0f, 100f, 3, 50f);
         Assert.True(ring.Contains(new Vector2(0f, -50f)));
         Assert.True(ring.Contains(new Vector2(75f, 0f)));
-        Assert.False(ring.Contains(new Vector2(0f, 40f)));
+        Assert.False(ring.Contains(new Vector2(0f, 49f)));
     }
 
     // HexagonPuzzleLayout's circles, at x = -240 and 240 with radius 480, overlap in the middle.

@@ -18,10 +18,11 @@ public class BoardRegion
         this.innerRadius = innerRadius;
     }
 
-    // Spots and corners lie exactly on the rims: 1 unit of slack on either side.
+    // Spots and corners lie exactly on the rims: half a unit of slack on either side takes them in.
+    // A point a whole unit off, as the layouts place it, is off.
     public bool Contains(Vector2 point)
     {
         float distance = Vector2.Distance(center, point);
-        return distance >= innerRadius - 1f && distance <= radius + 1f;
+        return distance >= innerRadius - 0.5f && distance <= radius + 0.5f;
     }
 }
