@@ -23,7 +23,7 @@ class PentagonBoard : IBoardLayout
         new Vector2[] {
             (sin18 - 0.5f) * size * Vector2.right,
             new Vector2((-1.0f + sqrt5 + 2.0f * Mathf.Sqrt(1.0f - 2.0f / sqrt5)) / 4.0f, (1.0f - Mathf.Sqrt((5.0f - sqrt5) / 10.0f)) / 2.0f) * size,
-            new Vector2((-1.0f + sqrt5 + 2.0f * Mathf.Sqrt(1.0f - 2.0f / sqrt5)) / 4.0f, (1.0f - Mathf.Sqrt((5.0f - sqrt5) / 10.0f)) / 2.0f) * size,
+            new Vector2((-1.0f + sqrt5 + 2.0f * Mathf.Sqrt(1.0f - 2.0f / sqrt5)) / 4.0f, -(1.0f - Mathf.Sqrt((5.0f - sqrt5) / 10.0f)) / 2.0f) * size,
         },
         new Vector2[] {
             (Mathf.Sqrt((3.0f - 2.0f * Mathf.Sqrt(sqrt5)) / sqrt5) - 0.5f) * size * Vector2.right,
