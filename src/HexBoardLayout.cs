@@ -29,7 +29,7 @@ class HexBoardLayout : IBoardLayout
             new BoardRegion(0f, -s + dy, s, 6, 0f),
             new BoardRegion(0f, dy, s, 6, 0f),
         };
-        InitGuideCircles();
+        InitializeRegions();
 
         pieceFilter = p =>
         {

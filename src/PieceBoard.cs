@@ -31,7 +31,7 @@ public PieceBoard() {
 		new BoardRegion(unit/2,unit/2/sqrt3+dy,unit,6,0),
 		new BoardRegion(0,-unit/sqrt3+dy,unit,6,0)
 	};
-	SetupRegions();
+	InitializeRegions();
 	pieceFilter=(p) => {
 		var cc=(Vector2)p.transform.localPosition-dy*Vector2.up;
 		if(cc.magnitude<1)

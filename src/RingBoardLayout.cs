@@ -33,7 +33,7 @@ class RingBoardLayout : IBoardLayout
             new BoardRegion(-s / 2, -sqrt3 * s / 2, s, 2, 0f),
             new BoardRegion(s / 2, -sqrt3 * s / 2, s, 2, 0f),
         };
-        InitGuideCircles();
+        InitializeRegions();
 
         pieceFilter = p =>
         {

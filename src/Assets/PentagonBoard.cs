@@ -44,7 +44,7 @@ class PentagonBoard : IBoardLayout
             new BoardRegion(circleOffset, 0.0f, size, 5, 0.0f),
             new BoardRegion(0.0f, 0.0f, size, 2, 0.0f),
         };
-        DrawGuides();
+        InitializeRegions();
         pieceFilter = (p) => p.colorIndex switch
         {
             0 => p.transform.localPosition.y > 2.0f,

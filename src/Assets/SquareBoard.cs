@@ -49,7 +49,7 @@ class SquareBoard : IBoardLayout
             new BoardRegion(-size / sqrt2, 0.0f, size, 4, 0.0f),
             new BoardRegion(size / sqrt2, 0.0f, size, 4, 0.0f),
         };
-        DrawGuides();
+        InitializeRegions();
         pieceFilter = (p) => p.colorIndex < 2 ? guideCircles[p.colorIndex].Contains(p.transform.localPosition) : !guideCircles[0].Contains(p.transform.localPosition) && !guideCircles[1].Contains(p.transform.localPosition);
         var materials = new Material[colors.Length];
         float x = size / sqrt2;

@@ -49,7 +49,7 @@ class BoardBuilder : IBoardLayout
             new BoardRegion(-Scale / Sqrt2, 0, Scale, 6, 0),
             new BoardRegion(Scale / Sqrt2, 0, Scale, 6, 0)
         };
-        SetupGuides();
+        InitializeRegions();
         pieceFilter = p => p.ColorIndex % 2 == 0 == guideCircles[0].Contains(p.transform.localPosition) && p.ColorIndex > 0 == guideCircles[1].Contains(p.transform.localPosition);
 
         var t = new Material[colors.Length];

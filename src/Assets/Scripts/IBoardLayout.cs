@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 // A board: its circles, its pieces, the spots where they may stand and the check of each piece.
-// The layouts name the fields and the drawing of the circles in several ways; the other names forward.
+// The layouts name the fields in several ways; the other names forward.
 public abstract class IBoardLayout
 {
     public List<Piece> pieces;
@@ -54,15 +54,6 @@ public abstract class IBoardLayout
             image.raycastTarget = false;
         }
     }
-
-    protected void SetupRegions() { InitializeRegions(); }
-    protected void InitGuideCircles() { InitializeRegions(); }
-    protected void RegisterClearChecker() { InitializeRegions(); }
-    protected void BuildBoard() { InitializeRegions(); }
-    protected void DrawGuides() { InitializeRegions(); }
-    protected void BuildBoundaries() { InitializeRegions(); }
-    protected void SetupGuides() { InitializeRegions(); }
-    protected void InitializeGuides() { InitializeRegions(); }
 
     // The scramble: each group's pieces stand on its spots in a random order.
     public virtual void Setup()

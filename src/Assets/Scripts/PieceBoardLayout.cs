@@ -53,7 +53,7 @@ internal partial class PieceBoardLayout : IBoardLayout
             new BoardRegion(radius * sqrt3 / 2f, radius / 2f + dy, smallRadius, 3, 0f),
             new BoardRegion(0f, dy, radius, 6, 0f)
         };
-        BuildBoard();
+        InitializeRegions();
         pieceFilter = (Piece p) => p.Region < 2 ? guideCircles[p.Region].Contains(p.transform.localPosition) : !guideCircles[0].Contains(p.transform.localPosition) && !guideCircles[1].Contains(p.transform.localPosition);
 
         UnityEngine.Material[] w = new UnityEngine.Material[colors.Length];

@@ -23,7 +23,7 @@ internal class PuzzleBoard : IBoardLayout
 			new BoardRegion( -BoardSpan / 2f , 0f                   , BoardSpan , 6 , CellSize     ),
 			new BoardRegion(  BoardSpan / 2f , 0f                   , BoardSpan , 6 , CellSize     )
 		}; //hardcoded	
-		BuildBoundaries();
+		InitializeRegions();
 
 		pieceFilter = delegate ( Piece p )
 		{

@@ -19,7 +19,7 @@ internal partial class PuzzleBoard2 : IBoardLayout
             new BoardRegion(-PIECE_SIZE / 2, 0, PIECE_SIZE, 3, WIDTH),
             new BoardRegion(PIECE_SIZE / 2, 0, PIECE_SIZE, 3, WIDTH),
         };
-        RegisterClearChecker();
+        InitializeRegions();
         isPieceCorrect = p =>
             snapZones[p.color].Contains((Vector2)p.transform.localPosition)
             && (!snapZones[p.color ^ 1].Contains((Vector2)p.transform.localPosition)

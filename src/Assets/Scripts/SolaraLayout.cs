@@ -20,7 +20,7 @@ internal class SolaraLayout : IBoardLayout {
 			new BoardRegion(-SmallDiameter / 2f, 0f, LargeDiameter, 3, SmallDiameter),
 			new BoardRegion(SmallDiameter / 2f, 0f, SmallDiameter, 3, 0f),
 		};
-		InitializeGuides();
+		InitializeRegions();
 		pieceFilter = (p) => (p.ColorIndex == 0) == guideCircles[0].Contains(p.transform.localPosition);
 		Material[] materials = new Material[colors.Length];
 		vertexGroups = new List<PointSet>();
