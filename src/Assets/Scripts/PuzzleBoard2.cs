@@ -38,8 +38,8 @@ internal partial class PuzzleBoard2 : IBoardLayout
                 materials[color].SetColor("_Color", colorList[color]);
                 materials[color].SetFloat("_Line", 1 / radius);
                 materials[color].SetVector("_Circle1", new Vector4(0, -height, lineWidth, -1));
-                materials[color].SetVector("_Circle2", new Vector4(STRUCT_ORE / 2, 0.5f - height, 1, 1));
-                materials[color].SetVector("_Circle3", new Vector4(-STRUCT_ORE / 2, 0.5f - height, 1, 1));
+                materials[color].SetVector("_Circle2", new Vector4(SQRT3 / 2, 0.5f - height, 1, 1));
+                materials[color].SetVector("_Circle3", new Vector4(-SQRT3 / 2, 0.5f - height, 1, 1));
             }
 
             templatePositions[0] = new[]
@@ -74,8 +74,8 @@ internal partial class PuzzleBoard2 : IBoardLayout
             List<Vector3> points = strokes[0].Points;
             for (int i = 0; i < 4; ++i)
             {
-                points.Add((1 - height) * PIECE_SIZE * (Vector3)UnitCircle.FromDegrees(60 * i) + new Vector3(0, -PIECE_SIZE * STRUCT_ORE / 2, 60 * i + 90));
-                points.Add((1 - height) * PIECE_SIZE * (Vector3)UnitCircle.FromDegrees(60 * i + 180) + new Vector3(0, PIECE_SIZE * STRUCT_ORE / 2, 60 * i - 90));
+                points.Add((1 - height) * PIECE_SIZE * (Vector3)UnitCircle.FromDegrees(60 * i) + new Vector3(0, -PIECE_SIZE * SQRT3 / 2, 60 * i + 90));
+                points.Add((1 - height) * PIECE_SIZE * (Vector3)UnitCircle.FromDegrees(60 * i + 180) + new Vector3(0, PIECE_SIZE * SQRT3 / 2, 60 * i - 90));
                 if (i < 3)
                 {
                     points.Add((1 - height) * PIECE_SIZE * (Vector3)UnitCircle.FromDegrees(60 * i - 60) + new Vector3(-1.5f * PIECE_SIZE, 0, 60 * i + 30));
@@ -94,8 +94,8 @@ internal partial class PuzzleBoard2 : IBoardLayout
                 materials[color] = new Material(shader);
                 materials[color].SetColor("_Color", colorList[color]);
                 materials[color].SetFloat("_Line", 1 / radius);
-                materials[color].SetVector("_Circle1", new Vector4(-0.5f, -STRUCT_ORE / 2 + height, lineWidth, -1));
-                materials[color].SetVector("_Circle2", new Vector4(0.5f, -STRUCT_ORE / 2 + height, lineWidth, -1));
+                materials[color].SetVector("_Circle1", new Vector4(-0.5f, -SQRT3 / 2 + height, lineWidth, -1));
+                materials[color].SetVector("_Circle2", new Vector4(0.5f, -SQRT3 / 2 + height, lineWidth, -1));
                 materials[color].SetVector("_Circle3", new Vector4(-1, height, 1, -1));
                 materials[color].SetVector("_Circle4", new Vector4(1, height, 1, -1));
             }
@@ -133,8 +133,8 @@ internal partial class PuzzleBoard2 : IBoardLayout
             List<Vector3> points = strokes[1].Points;
             for (int i = 0; i < 3; ++i)
             {
-                points.Add(height * PIECE_SIZE * (Vector3)UnitCircle.FromDegrees(60 * i + 30) + new Vector3(0, -PIECE_SIZE * STRUCT_ORE / 2, 60 * i + 120));
-                points.Add(height * PIECE_SIZE * (Vector3)UnitCircle.FromDegrees(60 * i - 150) + new Vector3(0, PIECE_SIZE * STRUCT_ORE / 2, 60 * i - 60));
+                points.Add(height * PIECE_SIZE * (Vector3)UnitCircle.FromDegrees(60 * i + 30) + new Vector3(0, -PIECE_SIZE * SQRT3 / 2, 60 * i + 120));
+                points.Add(height * PIECE_SIZE * (Vector3)UnitCircle.FromDegrees(60 * i - 150) + new Vector3(0, PIECE_SIZE * SQRT3 / 2, 60 * i - 60));
                 if (i < 2)
                 {
                     points.Add(height * PIECE_SIZE * (Vector3)UnitCircle.FromDegrees(60 * i - 30) + new Vector3(-1.5f * PIECE_SIZE, 0, 60 * i + 60));
@@ -244,7 +244,7 @@ internal partial class PuzzleBoard2 : IBoardLayout
         }
     }
 
-    static readonly float STRUCT_ORE = Mathf.Sqrt(3);
+    static readonly float SQRT3 = Mathf.Sqrt(3);
     static readonly float PIECE_SIZE = 480;
     static readonly float WIDTH = PIECE_SIZE * 0.6f;
 }
