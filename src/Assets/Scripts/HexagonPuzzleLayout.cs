@@ -66,7 +66,7 @@ internal class HexagonPuzzleLayout : IBoardLayout
 
             piece.ColorIndex = j < 7 ? 0 : 1;
             piece.ShapeIndex = 0;
-            piece.TypeIndex = 0;
+            piece.GroupIndex = 0;
             piece.Vertices = shapeVertices[0];
 
             Image img = g.GetComponent<Image>();
@@ -117,7 +117,7 @@ internal class HexagonPuzzleLayout : IBoardLayout
 
                 piece.ColorIndex = j < 4 ? 0 : 1;
                 piece.ShapeIndex = 1;
-                piece.TypeIndex = 1;
+                piece.GroupIndex = 1;
                 piece.Vertices = shapeVertices[1];
 
                 Image img = g.GetComponent<Image>();

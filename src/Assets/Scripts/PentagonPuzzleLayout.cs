@@ -64,7 +64,7 @@ internal class PentagonPuzzleLayout : IBoardLayout
                 Piece piece = g.GetComponent<Piece>();
                 piece.ColorIndex = i < 5 ? 0 : 1;
                 piece.ShapeIndex = 0;
-                piece.TypeIndex = 0;
+                piece.GroupIndex = 0;
                 piece.Vertices = shapeVertices[0];
 
                 Image img = g.GetComponent<Image>();
@@ -123,7 +123,7 @@ internal class PentagonPuzzleLayout : IBoardLayout
                 Piece piece = g.GetComponent<Piece>();
                 piece.ColorIndex = i < 5 ? 0 : 1;
                 piece.ShapeIndex = 1;
-                piece.TypeIndex = 1;
+                piece.GroupIndex = 1;
                 piece.Vertices = shapeVertices[1];
 
                 Image img = g.GetComponent<Image>();
@@ -178,7 +178,7 @@ internal class PentagonPuzzleLayout : IBoardLayout
                 Piece piece = g.GetComponent<Piece>();
                 piece.ColorIndex = i < 5 ? 0 : 1;
                 piece.ShapeIndex = 2;
-                piece.TypeIndex = 2;
+                piece.GroupIndex = 2;
                 piece.Vertices = shapeVertices[2];
 
                 Image img = g.GetComponent<Image>();
@@ -236,7 +236,7 @@ internal class PentagonPuzzleLayout : IBoardLayout
 
                 piece.ColorIndex = i;
                 piece.ShapeIndex = 3;
-                piece.TypeIndex = 3;
+                piece.GroupIndex = 3;
                 piece.Vertices = shapeVertices[3];
 
                 Image img = g.GetComponent<Image>();
@@ -289,7 +289,7 @@ internal class PentagonPuzzleLayout : IBoardLayout
 
                 piece.ColorIndex = 1;
                 piece.ShapeIndex = 4;
-                piece.TypeIndex = 4;
+                piece.GroupIndex = 4;
                 piece.Vertices = shapeVertices[4];
 
                 Image img = g.GetComponent<Image>();
@@ -305,7 +305,7 @@ internal class PentagonPuzzleLayout : IBoardLayout
             Points = new List<Vector3>() { Radius / 2f * Vector3.right }
         });
 
-        pieceFilter = new Predicate<Piece>(p => (p.ColorIndex == 0) == guideCircles[0].Contains(p.transform.localPosition) || (p.TypeIndex == 4));
+        pieceFilter = new Predicate<Piece>(p => (p.ColorIndex == 0) == guideCircles[0].Contains(p.transform.localPosition) || (p.GroupIndex == 4));
     }
 
     private static readonly float sin18 = Mathf.Sin(Mathf.PI / 10f);

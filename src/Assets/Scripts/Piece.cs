@@ -27,8 +27,6 @@ public class Piece : MonoBehaviour
     public int templateIndex { get { return groupIndex; } set { groupIndex = value; } }
     public int kind { get { return groupIndex; } set { groupIndex = value; } }
     public int VertexGroup { get { return groupIndex; } set { groupIndex = value; } }
-    public int TargetShape { get { return groupIndex; } set { groupIndex = value; } }
-    public int TypeIndex { get { return groupIndex; } set { groupIndex = value; } }
     public int PointSetIndex { get { return groupIndex; } set { groupIndex = value; } }
     public int layoutIndex { get { return groupIndex; } set { groupIndex = value; } }
     public int GroupIndex { get { return groupIndex; } set { groupIndex = value; } }

@@ -87,7 +87,7 @@ internal partial class PieceBoardLayout : IBoardLayout
             Piece bv = cj.GetComponent<Piece>();
             bv.Region = @as < 3 ? 0 : (@as < 6 ? 1 : 2);
             bv.Shape = 0;
-            bv.TargetShape = 0;
+            bv.GroupIndex = 0;
             bv.Anchors = pieceAnchors[0];
             UnityEngine.UI.Image cl = cj.GetComponent<UnityEngine.UI.Image>();
             cl.material = w[bv.Region];
@@ -135,7 +135,7 @@ internal partial class PieceBoardLayout : IBoardLayout
             Piece ca = cn.GetComponent<Piece>();
             ca.Region = bz < 3 ? 0 : (bz < 6 ? 1 : 2);
             ca.Shape = 1;
-            ca.TargetShape = 1;
+            ca.GroupIndex = 1;
             ca.Anchors = pieceAnchors[1];
             UnityEngine.UI.Image cq = cn.GetComponent<UnityEngine.UI.Image>();
             cq.material = w[ca.Region];
@@ -182,7 +182,7 @@ internal partial class PieceBoardLayout : IBoardLayout
             Piece ce = cs.GetComponent<Piece>();
             ce.Region = cd < 3 ? 0 : (cd < 6 ? 1 : 2);
             ce.Shape = 2;
-            ce.TargetShape = 2;
+            ce.GroupIndex = 2;
             ce.Anchors = pieceAnchors[2];
             UnityEngine.UI.Image cv = cs.GetComponent<UnityEngine.UI.Image>();
             cv.material = w[ce.Region];
@@ -233,7 +233,7 @@ internal partial class PieceBoardLayout : IBoardLayout
             Piece ci = cx.GetComponent<Piece>();
             ci.Region = 2;
             ci.Shape = 3;
-            ci.TargetShape = 3;
+            ci.GroupIndex = 3;
             ci.Anchors = pieceAnchors[3];
             UnityEngine.UI.Image cy = cx.GetComponent<UnityEngine.UI.Image>();
             cy.material = w[ci.Region];
