@@ -85,8 +85,7 @@ public PieceBoard() {
 		x.Add(unit*sqrt3/2*(Vector3)UnitCircle.FromDegrees(60*z+30)+new Vector3(-unit/2,unit/2/sqrt3+dy,60*z+30));
 		x.Add(unit*sqrt3/2*(Vector3)UnitCircle.FromDegrees(60*z+30)+new Vector3(0,-unit/sqrt3+dy,60*z+30));
 	}
-	PointSet set=vertexGroups[0];
-	set.RemoveDuplicates();
+	vertexGroups[0].RemoveDuplicates();
 	for(int z=0;z<pieceColors.Length;z++) {
 		w[z]=new Material(v);
 		w[z].SetColor("_Color",pieceColors[z][0]);
@@ -125,7 +124,6 @@ public PieceBoard() {
 		x.Add(unit/sqrt3*(Vector3)UnitCircle.FromDegrees(60*z+30)+new Vector3(-unit/2,unit/2/sqrt3+dy,60*z+30));
 		x.Add(unit/sqrt3*(Vector3)UnitCircle.FromDegrees(60*z+30)+new Vector3(0,-unit/sqrt3+dy,60*z+30));
 	}
-	set=vertexGroups[1];
-	set.RemoveDuplicates();
+	vertexGroups[1].RemoveDuplicates();
 }
 }

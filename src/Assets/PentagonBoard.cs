@@ -35,8 +35,7 @@ class PentagonBoard : IBoardLayout
 
     public PentagonBoard()
     {
-        var hb = Camera.main.GetComponent<BoardCamera>();
-        var background = hb.pieceParent;
+        var background = Camera.main.GetComponent<BoardCamera>().pieceParent;
         var shader = Shader.Find("Unlit/piece");
         pieces = new List<Piece>();
         guideCircles = new BoardRegion[] {

@@ -39,8 +39,7 @@ class SquareBoard : IBoardLayout
 
     public SquareBoard()
     {
-        var hb = Camera.main.GetComponent<BoardCamera>();
-        var background = hb.pieceParent;
+        var background = Camera.main.GetComponent<BoardCamera>().pieceParent;
         var shader = Shader.Find("Unlit/piece");
         pieces = new List<Piece>();
         guideCircles = new BoardRegion[] {
@@ -174,7 +173,6 @@ class SquareBoard : IBoardLayout
             v.Add(size / sqrt2 * (Vector3)UnitCircle.FromAngle(90 * i) + new Vector3(-size / sqrt2, 0.0f, 90 * i));
             v.Add(size / sqrt2 * (Vector3)UnitCircle.FromAngle(90 * i) + new Vector3(size / sqrt2, 0.0f, 90 * i));
         }
-        var k = vertexGroups[2];
-        k.RemoveDuplicates();
+        vertexGroups[2].RemoveDuplicates();
     }
 }

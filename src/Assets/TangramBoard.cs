@@ -199,8 +199,8 @@ internal partial class TangramBoard:IBoardLayout{
         PointSets.Add(new PointSet{Symmetry=4,Points=new List<Vector3>()});
         points=PointSets[3].Points;
         for(int i=0;i<4;i++){
-            points.Add((Vector3)(Size/Sqrt2*UnitCircle.FromDegrees(90*i+45)+Size/2*Vector2.left));
-            points.Add((Vector3)(Size/Sqrt2*UnitCircle.FromDegrees(90*i+45)+Size/2*Vector2.right));
+            points.Add(Size/Sqrt2*UnitCircle.FromDegrees(90*i+45)+Size/2*Vector2.left);
+            points.Add(Size/Sqrt2*UnitCircle.FromDegrees(90*i+45)+Size/2*Vector2.right);
         }
         PointSets[3].RemoveDuplicates();
     }

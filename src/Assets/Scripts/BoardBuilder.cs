@@ -95,8 +95,7 @@ class BoardBuilder : IBoardLayout
             }
         }
 
-        var t0 = vertexGroups[0];
-        t0.RemoveDuplicates();
+        vertexGroups[0].RemoveDuplicates();
 
         {
             float a = (2 - Sqrt2) * Scale;
@@ -140,8 +139,7 @@ class BoardBuilder : IBoardLayout
                 r.Add(Scale / Sqrt2 * (Vector3)UnitCircle.Point(60 * i) + new Vector3(Scale / Sqrt2, 0, 60 * i + 90));
             }
 
-            var t1 = vertexGroups[1];
-            t1.RemoveDuplicates();
+            vertexGroups[1].RemoveDuplicates();
 
             a = Scale * (Sqrt3 - 1) * Sqrt2;
             for (int i = 0; i < colors.Length; i++)

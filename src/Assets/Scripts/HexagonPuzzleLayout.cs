@@ -142,7 +142,7 @@ internal class HexagonPuzzleLayout : IBoardLayout
             vertexGroups[1].RemoveDuplicates();
         }
 
-        pieceFilter = new Predicate<Piece>(p => (p.ColorIndex == 1) == guideCircles[1].Contains(p.transform.localPosition));
+        pieceFilter = p => (p.ColorIndex == 1) == guideCircles[1].Contains(p.transform.localPosition);
     }
 
     private static readonly float Sqrt3 = Mathf.Sqrt(3f);

@@ -305,7 +305,7 @@ internal class PentagonPuzzleLayout : IBoardLayout
             Points = new List<Vector3>() { Radius / 2f * Vector3.right }
         });
 
-        pieceFilter = new Predicate<Piece>(p => (p.ColorIndex == 0) == guideCircles[0].Contains(p.transform.localPosition) || (p.GroupIndex == 4));
+        pieceFilter = p => (p.ColorIndex == 0) == guideCircles[0].Contains(p.transform.localPosition) || (p.GroupIndex == 4);
     }
 
     private static readonly float sin18 = Mathf.Sin(Mathf.PI / 10f);

@@ -107,8 +107,7 @@ internal partial class PieceBoardLayout : IBoardLayout
         }
         x.Add(radius * 1.5f * (UnityEngine.Vector3)UnitCircle.FromAngle(30f) + new UnityEngine.Vector3(0f, dy, 30f));
         x.Add(radius * 1.5f * (UnityEngine.Vector3)UnitCircle.FromAngle(150f) + new UnityEngine.Vector3(0f, dy, 150f));
-        PointSet bw = vertexGroups[0];
-        bw.RemoveDuplicates();
+        vertexGroups[0].RemoveDuplicates();
 
 		y = radius / 2f;
         for (int by = 0; by < colors.Length; by++)

@@ -27,7 +27,7 @@ internal class PuzzleBoard : IBoardLayout
 
 		pieceFilter = delegate ( Piece p )
 		{
-			return ( p.colorIndex == 0) == ( boundaryZones[0].Contains( (UnityEngine.Vector2)p.transform.localPosition ) || boundaryZones[1].Contains( (UnityEngine.Vector2)p.transform.localPosition ) );
+			return ( p.colorIndex == 0) == ( boundaryZones[0].Contains( p.transform.localPosition ) || boundaryZones[1].Contains( p.transform.localPosition ) );
 		};
 
 		{
@@ -133,8 +133,7 @@ internal class PuzzleBoard : IBoardLayout
 					layout.Add( BoardSpan * Sqrt3 / 2f * (UnityEngine.Vector3)UnitCircle.At( 60 * side + 30  ) + new UnityEngine.Vector3(  BoardSpan / 2f, 0, 60 * side - 60 ) );
 				}
 
-				var group = edgeGroups[ 1 ];
-				group.RemoveDuplicates();
+				edgeGroups[ 1 ].RemoveDuplicates();
 			}
 
 			{

@@ -21,8 +21,8 @@ internal partial class PuzzleBoard2 : IBoardLayout
         };
         InitializeRegions();
         isPieceCorrect = p =>
-            snapZones[p.color].Contains((Vector2)p.transform.localPosition)
-            && (!snapZones[p.color ^ 1].Contains((Vector2)p.transform.localPosition)
+            snapZones[p.color].Contains(p.transform.localPosition)
+            && (!snapZones[p.color ^ 1].Contains(p.transform.localPosition)
                 || !(p.transform.localPosition.y > 0 == (p.color == 0)));
         Material[] materials = new Material[colorList.Length];
         strokes = new List<PointSet>();

@@ -343,9 +343,9 @@ internal class SolaraLayout : IBoardLayout {
 		for (Int32 i = 0; i < 5; i++) {
 			// For fair distribution
 			Int32 j = Random.Range(0, indexList.Count);
-			pieces[15 + i].transform.localPosition = (Vector3)(Vector2)vertexGroups[3].Points[indexList[j]];
+			pieces[15 + i].transform.localPosition = (Vector2)vertexGroups[3].Points[indexList[j]];
 			pieces[15 + i].transform.rotation = Quaternion.Euler(0, 0, vertexGroups[3].Points[indexList[j]].z);
-			pieces[20 + i].transform.localPosition = (Vector3)(Vector2)vertexGroups[4].Points[indexList[j]];
+			pieces[20 + i].transform.localPosition = (Vector2)vertexGroups[4].Points[indexList[j]];
 			pieces[20 + i].transform.rotation = Quaternion.Euler(0, 0, vertexGroups[4].Points[indexList[j]].z);
 			indexList.RemoveAt(j);
 		}
