@@ -44,8 +44,8 @@ internal partial class PieceBoardLayout : IBoardLayout
 
     public PieceBoardLayout()
     {
-        UnityEngine.RectTransform t = UnityEngine.Camera.main.GetComponent<BoardCamera>().pieceParent;
-        UnityEngine.Shader v = UnityEngine.Shader.Find("Unlit/piece");
+        UnityEngine.RectTransform board = UnityEngine.Camera.main.GetComponent<BoardCamera>().pieceParent;
+        UnityEngine.Shader shader = UnityEngine.Shader.Find("Unlit/piece");
         pieces = new System.Collections.Generic.List<Piece>();
         guideCircles = new BoardRegion[]
         {
@@ -56,25 +56,22 @@ internal partial class PieceBoardLayout : IBoardLayout
         InitializeRegions();
         pieceFilter = (Piece p) => p.Region < 2 ? guideCircles[p.Region].Contains(p.transform.localPosition) : !guideCircles[0].Contains(p.transform.localPosition) && !guideCircles[1].Contains(p.transform.localPosition);
 
-        UnityEngine.Material[] w = new UnityEngine.Material[colors.Length];
+        UnityEngine.Material[] materials = new UnityEngine.Material[colors.Length];
         vertexGroups = new System.Collections.Generic.List<PointSet>();
-        System.Collections.Generic.List<UnityEngine.Vector3> x;
-        float
-            y = (2f - sqrt3) * radius;
-        int z;
+        System.Collections.Generic.List<UnityEngine.Vector3> points;
+        float size = (2f - sqrt3) * radius;
 
-        for (z = 0; z < colors.Length; z++)
+        for (int i = 0; i < colors.Length; i++)
         {
-            w[z] = new UnityEngine.Material(v);
-            w[z].SetColor("_Color", colors[z]);
-            w[z].SetFloat("_Line", 1f / y);
-            w[z].SetVector("_Circle1", new UnityEngine.Vector4(-1f - sqrt3 / 2f, 0f, (sqrt6 + sqrt2) / 2f, 1f));
-            w[z].SetVector("_Circle2", new UnityEngine.Vector4(1f + sqrt3 / 2f, 0f, (sqrt6 + sqrt2) / 2f, 1f));
+            materials[i] = new UnityEngine.Material(shader);
+            materials[i].SetColor("_Color", colors[i]);
+            materials[i].SetFloat("_Line", 1f / size);
+            materials[i].SetVector("_Circle1", new UnityEngine.Vector4(-1f - sqrt3 / 2f, 0f, (sqrt6 + sqrt2) / 2f, 1f));
+            materials[i].SetVector("_Circle2", new UnityEngine.Vector4(1f + sqrt3 / 2f, 0f, (sqrt6 + sqrt2) / 2f, 1f));
         }
-        int @as;
-        for (@as = 0; @as < pieceCounts[0]; @as++)
+        for (int i = 0; i < pieceCounts[0]; i++)
         {
-            UnityEngine.GameObject cj = new UnityEngine.GameObject(
+            UnityEngine.GameObject pieceObject = new UnityEngine.GameObject(
                 string.Format("piece{0}", pieces.Count),
                 new System.Type[]
                 {
@@ -82,17 +79,17 @@ internal partial class PieceBoardLayout : IBoardLayout
                     typeof(Piece),
                     typeof(UnityEngine.UI.Image)
                 });
-            cj.transform.SetParent(t, false);
-            ((UnityEngine.RectTransform)cj.transform).sizeDelta = y * UnityEngine.Vector2.one;
-            Piece bv = cj.GetComponent<Piece>();
-            bv.Region = @as < 3 ? 0 : (@as < 6 ? 1 : 2);
-            bv.Shape = 0;
-            bv.GroupIndex = 0;
-            bv.Anchors = pieceAnchors[0];
-            UnityEngine.UI.Image cl = cj.GetComponent<UnityEngine.UI.Image>();
-            cl.material = w[bv.Region];
-            cl.raycastTarget = false;
-            pieces.Add(bv);
+            pieceObject.transform.SetParent(board, false);
+            ((UnityEngine.RectTransform)pieceObject.transform).sizeDelta = size * UnityEngine.Vector2.one;
+            Piece piece = pieceObject.GetComponent<Piece>();
+            piece.Region = i < 3 ? 0 : (i < 6 ? 1 : 2);
+            piece.Shape = 0;
+            piece.GroupIndex = 0;
+            piece.Anchors = pieceAnchors[0];
+            UnityEngine.UI.Image image = pieceObject.GetComponent<UnityEngine.UI.Image>();
+            image.material = materials[piece.Region];
+            image.raycastTarget = false;
+            pieces.Add(piece);
         }
 
         vertexGroups.Add(new PointSet()
@@ -100,28 +97,28 @@ internal partial class PieceBoardLayout : IBoardLayout
             Symmetry = 2,
             Points = new System.Collections.Generic.List<UnityEngine.Vector3>()
         });
-        x = vertexGroups[0].Points;
-        for (int bx = 0; bx < 6; bx++)
+        points = vertexGroups[0].Points;
+        for (int i = 0; i < 6; i++)
         {
-            x.Add(radius * sqrt3 / 2f * (UnityEngine.Vector3)UnitCircle.FromAngle(60 * bx) + new UnityEngine.Vector3(0f, dy, 60 * bx + 90));
+            points.Add(radius * sqrt3 / 2f * (UnityEngine.Vector3)UnitCircle.FromAngle(60 * i) + new UnityEngine.Vector3(0f, dy, 60 * i + 90));
         }
-        x.Add(radius * 1.5f * (UnityEngine.Vector3)UnitCircle.FromAngle(30f) + new UnityEngine.Vector3(0f, dy, 30f));
-        x.Add(radius * 1.5f * (UnityEngine.Vector3)UnitCircle.FromAngle(150f) + new UnityEngine.Vector3(0f, dy, 150f));
+        points.Add(radius * 1.5f * (UnityEngine.Vector3)UnitCircle.FromAngle(30f) + new UnityEngine.Vector3(0f, dy, 30f));
+        points.Add(radius * 1.5f * (UnityEngine.Vector3)UnitCircle.FromAngle(150f) + new UnityEngine.Vector3(0f, dy, 150f));
         vertexGroups[0].RemoveDuplicates();
 
-		y = radius / 2f;
-        for (int by = 0; by < colors.Length; by++)
+        size = radius / 2f;
+        for (int i = 0; i < colors.Length; i++)
         {
-            w[by] = new UnityEngine.Material(v);
-            w[by].SetColor("_Color", colors[by]);
-            w[by].SetFloat("_Line", 1f / y);
-            w[by].SetVector("_Circle1", new UnityEngine.Vector4(1.5f, 0f, sqrt6 - sqrt2, -1f));
-            w[by].SetVector("_Circle2", new UnityEngine.Vector4(.5f, -sqrt3, 2f, 1f));
-            w[by].SetVector("_Circle3", new UnityEngine.Vector4(.5f, sqrt3, 2f, 1f));
+            materials[i] = new UnityEngine.Material(shader);
+            materials[i].SetColor("_Color", colors[i]);
+            materials[i].SetFloat("_Line", 1f / size);
+            materials[i].SetVector("_Circle1", new UnityEngine.Vector4(1.5f, 0f, sqrt6 - sqrt2, -1f));
+            materials[i].SetVector("_Circle2", new UnityEngine.Vector4(.5f, -sqrt3, 2f, 1f));
+            materials[i].SetVector("_Circle3", new UnityEngine.Vector4(.5f, sqrt3, 2f, 1f));
         }
-        for (int bz = 0; bz < pieceCounts[1]; bz++)
+        for (int i = 0; i < pieceCounts[1]; i++)
         {
-            UnityEngine.GameObject cn = new UnityEngine.GameObject(
+            UnityEngine.GameObject pieceObject = new UnityEngine.GameObject(
                 string.Format("piece{0}", pieces.Count),
                 new System.Type[]
                 {
@@ -129,17 +126,17 @@ internal partial class PieceBoardLayout : IBoardLayout
                     typeof(Piece),
                     typeof(UnityEngine.UI.Image)
                 });
-            cn.transform.SetParent(t, false);
-            ((UnityEngine.RectTransform)cn.transform).sizeDelta = y * UnityEngine.Vector2.one;
-            Piece ca = cn.GetComponent<Piece>();
-            ca.Region = bz < 3 ? 0 : (bz < 6 ? 1 : 2);
-            ca.Shape = 1;
-            ca.GroupIndex = 1;
-            ca.Anchors = pieceAnchors[1];
-            UnityEngine.UI.Image cq = cn.GetComponent<UnityEngine.UI.Image>();
-            cq.material = w[ca.Region];
-            cq.raycastTarget = false;
-            pieces.Add(ca);
+            pieceObject.transform.SetParent(board, false);
+            ((UnityEngine.RectTransform)pieceObject.transform).sizeDelta = size * UnityEngine.Vector2.one;
+            Piece piece = pieceObject.GetComponent<Piece>();
+            piece.Region = i < 3 ? 0 : (i < 6 ? 1 : 2);
+            piece.Shape = 1;
+            piece.GroupIndex = 1;
+            piece.Anchors = pieceAnchors[1];
+            UnityEngine.UI.Image image = pieceObject.GetComponent<UnityEngine.UI.Image>();
+            image.material = materials[piece.Region];
+            image.raycastTarget = false;
+            pieces.Add(piece);
         }
 
         vertexGroups.Add(new PointSet()
@@ -147,28 +144,28 @@ internal partial class PieceBoardLayout : IBoardLayout
             Symmetry = 1,
             Points = new System.Collections.Generic.List<UnityEngine.Vector3>()
         });
-        x = vertexGroups[1].Points;
-        for (int cb = 0; cb < 6; cb++)
+        points = vertexGroups[1].Points;
+        for (int i = 0; i < 6; i++)
         {
-            x.Add(radius * sqrt3 / 2f * (UnityEngine.Vector3)UnitCircle.FromAngle(60 * cb) + radius / 4f * (UnityEngine.Vector3)UnitCircle.FromAngle(60 * cb + 90) + new UnityEngine.Vector3(0f, dy, 60 * cb - 90));
-            x.Add(radius * sqrt3 / 2f * (UnityEngine.Vector3)UnitCircle.FromAngle(60 * cb) + radius / 4f * (UnityEngine.Vector3)UnitCircle.FromAngle(60 * cb - 90) + new UnityEngine.Vector3(0f, dy, 60 * cb + 90));
+            points.Add(radius * sqrt3 / 2f * (UnityEngine.Vector3)UnitCircle.FromAngle(60 * i) + radius / 4f * (UnityEngine.Vector3)UnitCircle.FromAngle(60 * i + 90) + new UnityEngine.Vector3(0f, dy, 60 * i - 90));
+            points.Add(radius * sqrt3 / 2f * (UnityEngine.Vector3)UnitCircle.FromAngle(60 * i) + radius / 4f * (UnityEngine.Vector3)UnitCircle.FromAngle(60 * i - 90) + new UnityEngine.Vector3(0f, dy, 60 * i + 90));
         }
-        x.Add(radius * 1.25f * (UnityEngine.Vector3)UnitCircle.FromAngle(30f) + new UnityEngine.Vector3(0f, dy, 30f));
-        x.Add(radius * 1.25f * (UnityEngine.Vector3)UnitCircle.FromAngle(150f) + new UnityEngine.Vector3(0f, dy, 150f));
+        points.Add(radius * 1.25f * (UnityEngine.Vector3)UnitCircle.FromAngle(30f) + new UnityEngine.Vector3(0f, dy, 30f));
+        points.Add(radius * 1.25f * (UnityEngine.Vector3)UnitCircle.FromAngle(150f) + new UnityEngine.Vector3(0f, dy, 150f));
 
-        y = sqrt2 * smallRadius;
-        for (int cc = 0; cc < colors.Length; cc++)
+        size = sqrt2 * smallRadius;
+        for (int i = 0; i < colors.Length; i++)
         {
-            w[cc] = new UnityEngine.Material(v);
-            w[cc].SetColor("_Color", colors[cc]);
-            w[cc].SetFloat("_Line", 1f / y);
-            w[cc].SetVector("_Circle1", new UnityEngine.Vector4((sqrt3 + 1f + sqrt2) / 4f, (3f + sqrt3) / 4f, (sqrt3 + 1f) / 2f, -1f));
-            w[cc].SetVector("_Circle2", new UnityEngine.Vector4((sqrt3 + 1f + sqrt2) / 4f, -(3f + sqrt3) / 4f, (sqrt3 + 1f) / 2f, -1f));
-            w[cc].SetVector("_Circle3", new UnityEngine.Vector4(sqrt2 / 4f, 0f, sqrt2 / 2f, 1f));
+            materials[i] = new UnityEngine.Material(shader);
+            materials[i].SetColor("_Color", colors[i]);
+            materials[i].SetFloat("_Line", 1f / size);
+            materials[i].SetVector("_Circle1", new UnityEngine.Vector4((sqrt3 + 1f + sqrt2) / 4f, (3f + sqrt3) / 4f, (sqrt3 + 1f) / 2f, -1f));
+            materials[i].SetVector("_Circle2", new UnityEngine.Vector4((sqrt3 + 1f + sqrt2) / 4f, -(3f + sqrt3) / 4f, (sqrt3 + 1f) / 2f, -1f));
+            materials[i].SetVector("_Circle3", new UnityEngine.Vector4(sqrt2 / 4f, 0f, sqrt2 / 2f, 1f));
         }
-        for (int cd = 0; cd < pieceCounts[2]; cd++)
+        for (int i = 0; i < pieceCounts[2]; i++)
         {
-            UnityEngine.GameObject cs = new UnityEngine.GameObject(
+            UnityEngine.GameObject pieceObject = new UnityEngine.GameObject(
                 string.Format("piece{0}", pieces.Count),
                 new System.Type[]
                 {
@@ -176,17 +173,17 @@ internal partial class PieceBoardLayout : IBoardLayout
                     typeof(Piece),
                     typeof(UnityEngine.UI.Image)
                 });
-            cs.transform.SetParent(t, false);
-            ((UnityEngine.RectTransform)cs.transform).sizeDelta = y * UnityEngine.Vector2.one;
-            Piece ce = cs.GetComponent<Piece>();
-            ce.Region = cd < 3 ? 0 : (cd < 6 ? 1 : 2);
-            ce.Shape = 2;
-            ce.GroupIndex = 2;
-            ce.Anchors = pieceAnchors[2];
-            UnityEngine.UI.Image cv = cs.GetComponent<UnityEngine.UI.Image>();
-            cv.material = w[ce.Region];
-            cv.raycastTarget = false;
-            pieces.Add(ce);
+            pieceObject.transform.SetParent(board, false);
+            ((UnityEngine.RectTransform)pieceObject.transform).sizeDelta = size * UnityEngine.Vector2.one;
+            Piece piece = pieceObject.GetComponent<Piece>();
+            piece.Region = i < 3 ? 0 : (i < 6 ? 1 : 2);
+            piece.Shape = 2;
+            piece.GroupIndex = 2;
+            piece.Anchors = pieceAnchors[2];
+            UnityEngine.UI.Image image = pieceObject.GetComponent<UnityEngine.UI.Image>();
+            image.material = materials[piece.Region];
+            image.raycastTarget = false;
+            pieces.Add(piece);
         }
 
         vertexGroups.Add(new PointSet()
@@ -194,32 +191,32 @@ internal partial class PieceBoardLayout : IBoardLayout
             Symmetry = 1,
             Points = new System.Collections.Generic.List<UnityEngine.Vector3>()
         });
-        x = vertexGroups[2].Points;
-        for (int cf = 0; cf < 6; cf++)
+        points = vertexGroups[2].Points;
+        for (int i = 0; i < 6; i++)
         {
-            x.Add((radius - smallRadius / 2f) * (UnityEngine.Vector3)UnitCircle.FromAngle(60 * cf + 30) + new UnityEngine.Vector3(0f, dy, 60 * cf + 30));
+            points.Add((radius - smallRadius / 2f) * (UnityEngine.Vector3)UnitCircle.FromAngle(60 * i + 30) + new UnityEngine.Vector3(0f, dy, 60 * i + 30));
         }
-        x.Add(new UnityEngine.Vector3(radius * sqrt3 / 2f + smallRadius * sqrt3 / 4f, radius / 2f - smallRadius / 4f + dy, 150f));
-        x.Add(new UnityEngine.Vector3(radius * sqrt3 / 2f, radius / 2f + smallRadius / 2f + dy, 270f));
-        x.Add(new UnityEngine.Vector3(-radius * sqrt3 / 2f - smallRadius * sqrt3 / 4f, radius / 2f - smallRadius / 4f + dy, 30f));
-        x.Add(new UnityEngine.Vector3(-radius * sqrt3 / 2f, radius / 2f + smallRadius / 2f + dy, 270f));
+        points.Add(new UnityEngine.Vector3(radius * sqrt3 / 2f + smallRadius * sqrt3 / 4f, radius / 2f - smallRadius / 4f + dy, 150f));
+        points.Add(new UnityEngine.Vector3(radius * sqrt3 / 2f, radius / 2f + smallRadius / 2f + dy, 270f));
+        points.Add(new UnityEngine.Vector3(-radius * sqrt3 / 2f - smallRadius * sqrt3 / 4f, radius / 2f - smallRadius / 4f + dy, 30f));
+        points.Add(new UnityEngine.Vector3(-radius * sqrt3 / 2f, radius / 2f + smallRadius / 2f + dy, 270f));
 
-        y = radius * 2 * (sqrt3 - 1f);
-        for (int cg = 0; cg < colors.Length; cg++)
+        size = radius * 2 * (sqrt3 - 1f);
+        for (int i = 0; i < colors.Length; i++)
         {
-            w[cg] = new UnityEngine.Material(v);
-            w[cg].SetColor("_Color", colors[cg]);
-            w[cg].SetFloat("_Line", 1f / y);
-            w[cg].SetVector("_Circle1", new UnityEngine.Vector4(0f, (sqrt3 + 1f) / 4f, sqrt2 / 4f, -1f));
-            w[cg].SetVector("_Circle2", new UnityEngine.Vector4((sqrt3 + 3f) / 8f, (sqrt3 + 1f) / 8f, sqrt2 / 4f, -1f));
-            w[cg].SetVector("_Circle3", new UnityEngine.Vector4((sqrt3 + 3f) / 8f, -(sqrt3 + 1f) / 8f, sqrt2 / 4f, -1f));
-            w[cg].SetVector("_Circle4", new UnityEngine.Vector4(0f, -(sqrt3 + 1f) / 4f, sqrt2 / 4f, -1f));
-            w[cg].SetVector("_Circle5", new UnityEngine.Vector4(-(sqrt3 + 3f) / 8f, -(sqrt3 + 1f) / 8f, sqrt2 / 4f, -1f));
-            w[cg].SetVector("_Circle6", new UnityEngine.Vector4(-(sqrt3 + 3f) / 8f, (sqrt3 + 1f) / 8f, sqrt2 / 4f, -1f));
+            materials[i] = new UnityEngine.Material(shader);
+            materials[i].SetColor("_Color", colors[i]);
+            materials[i].SetFloat("_Line", 1f / size);
+            materials[i].SetVector("_Circle1", new UnityEngine.Vector4(0f, (sqrt3 + 1f) / 4f, sqrt2 / 4f, -1f));
+            materials[i].SetVector("_Circle2", new UnityEngine.Vector4((sqrt3 + 3f) / 8f, (sqrt3 + 1f) / 8f, sqrt2 / 4f, -1f));
+            materials[i].SetVector("_Circle3", new UnityEngine.Vector4((sqrt3 + 3f) / 8f, -(sqrt3 + 1f) / 8f, sqrt2 / 4f, -1f));
+            materials[i].SetVector("_Circle4", new UnityEngine.Vector4(0f, -(sqrt3 + 1f) / 4f, sqrt2 / 4f, -1f));
+            materials[i].SetVector("_Circle5", new UnityEngine.Vector4(-(sqrt3 + 3f) / 8f, -(sqrt3 + 1f) / 8f, sqrt2 / 4f, -1f));
+            materials[i].SetVector("_Circle6", new UnityEngine.Vector4(-(sqrt3 + 3f) / 8f, (sqrt3 + 1f) / 8f, sqrt2 / 4f, -1f));
         }
-        for (int ch = 0; ch < pieceCounts[3]; ch++)
+        for (int i = 0; i < pieceCounts[3]; i++)
         {
-            UnityEngine.GameObject cx = new UnityEngine.GameObject(
+            UnityEngine.GameObject pieceObject = new UnityEngine.GameObject(
                 string.Format("piece{0}", pieces.Count),
                 new System.Type[]
                 {
@@ -227,17 +224,17 @@ internal partial class PieceBoardLayout : IBoardLayout
                     typeof(Piece),
                     typeof(UnityEngine.UI.Image)
                 });
-            cx.transform.SetParent(t, false);
-            ((UnityEngine.RectTransform)cx.transform).sizeDelta = y * UnityEngine.Vector2.one;
-            Piece ci = cx.GetComponent<Piece>();
-            ci.Region = 2;
-            ci.Shape = 3;
-            ci.GroupIndex = 3;
-            ci.Anchors = pieceAnchors[3];
-            UnityEngine.UI.Image cy = cx.GetComponent<UnityEngine.UI.Image>();
-            cy.material = w[ci.Region];
-            cy.raycastTarget = false;
-            pieces.Add(ci);
+            pieceObject.transform.SetParent(board, false);
+            ((UnityEngine.RectTransform)pieceObject.transform).sizeDelta = size * UnityEngine.Vector2.one;
+            Piece piece = pieceObject.GetComponent<Piece>();
+            piece.Region = 2;
+            piece.Shape = 3;
+            piece.GroupIndex = 3;
+            piece.Anchors = pieceAnchors[3];
+            UnityEngine.UI.Image image = pieceObject.GetComponent<UnityEngine.UI.Image>();
+            image.material = materials[piece.Region];
+            image.raycastTarget = false;
+            pieces.Add(piece);
         }
 
         vertexGroups.Add(new PointSet()
