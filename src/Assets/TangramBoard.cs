@@ -22,22 +22,22 @@ public struct PointSet{
     public void SnapToPoint(Transform t){
         int p = Points.FindIndex(v=>Vector2.Distance(v,t.localPosition)<1f);
         if(p >= 0){
-            float w = (t.eulerAngles.z-Points[p].z)*Symmetry/360;
-            if(Mathf.Abs(w-Mathf.Round(w))<.01f){
+            float steps = (t.eulerAngles.z-Points[p].z)*Symmetry/360;
+            if(Mathf.Abs(steps-Mathf.Round(steps))<.01f){
                 t.localPosition = (Vector2)Points[p];
-                t.rotation = Quaternion.Euler(0,0,Mathf.Round(w)*360/Symmetry + Points[p].z);
+                t.rotation = Quaternion.Euler(0,0,Mathf.Round(steps)*360/Symmetry + Points[p].z);
             }
         }
     }
     public IEnumerable<Vector3> RandomizedPoints(){
-        List<int> p = new List<int>();
+        List<int> left = new List<int>();
         for(int t=0;t<Points.Count;t++){
-            p.Add(t);
+            left.Add(t);
         }
         for(int v=0;v<Points.Count;v++){
-            int w = UnityEngine.Random.Range(0,p.Count);
-            yield return Points[p[w]] + (Symmetry==1?0 : UnityEngine.Random.Range(0,Symmetry)*360/Symmetry)*Vector3.forward;
-            p.RemoveAt(w);
+            int pick = UnityEngine.Random.Range(0,left.Count);
+            yield return Points[left[pick]] + (Symmetry==1?0 : UnityEngine.Random.Range(0,Symmetry)*360/Symmetry)*Vector3.forward;
+            left.RemoveAt(pick);
         }
     }
 }
